@@ -199,17 +199,17 @@ namespace BlazorSquareWords.Shared
             {
                 ButtonClass[friendRow, friendCol] = "btn btn-success";
                 Draggable[friendRow, friendCol] = "false";
+            }
 
-                if (Letters[friendRow, friendCol] == AnswerArray[DraggedRow][DraggedCol])
-                {
-                    ButtonClass[DraggedRow, DraggedCol] = "btn btn-success";
-                    Draggable[DraggedRow, DraggedCol] = "false";
-                }
-                else
-                {
-                    ButtonClass[DraggedRow, DraggedCol] = "btn btn-secondary";
-                    Draggable[DraggedRow, DraggedCol] = "true";
-                }
+            if (Letters[friendRow, friendCol] == AnswerArray[DraggedRow][DraggedCol])
+            {
+                ButtonClass[DraggedRow, DraggedCol] = "btn btn-success";
+                Draggable[DraggedRow, DraggedCol] = "false";
+            }
+            else
+            {
+                ButtonClass[DraggedRow, DraggedCol] = "btn btn-secondary";
+                Draggable[DraggedRow, DraggedCol] = "true";
             }
             char TempA = Letters[DraggedRow, DraggedCol];
             char TempB = Letters[DragEnterRow, DragEnterCol];
@@ -234,6 +234,7 @@ namespace BlazorSquareWords.Shared
                 {
                     if (Draggable[i, j] == "true")
                     {
+                        ButtonClass[i, j] = "btn btn-secondary";
                         if (currentArrayRow.Contains(Letters[i, j]) && !RowHit.Contains(Letters[i, j]))
                         {
                             RowHit += $"{Letters[i, j]}";
