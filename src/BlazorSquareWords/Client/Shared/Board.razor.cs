@@ -185,7 +185,7 @@ namespace BlazorSquareWords.Shared
         private void OnDropOnAFriend(int friendRow, int friendCol)
         {
 
-            if(IsDraggable(friendRow,friendCol) == true)
+            if(IsNotDraggable(friendRow,friendCol) == true)
             {
                 return;
             }
@@ -270,7 +270,7 @@ namespace BlazorSquareWords.Shared
 
         }
 
-        private bool IsDraggable(int row, int col)
+        private bool IsNotDraggable(int row, int col)
         {
             bool result = false;
 
